@@ -47,7 +47,7 @@ namespace GPCPlugin.Functions
 			
 			};
 
-			return new TermInfo(Name, TermType.Function, langEntry, FunctionSections.None, true, arguments);
+			return new TermInfo(Name, TermType.ArrVar, langEntry, FunctionSections.None, true, arguments);
 		}
 
 

@@ -46,7 +46,7 @@ namespace GPCPlugin.Functions
 			
 			};
 
-			return new TermInfo(Name, TermType.Function, langEntry, FunctionSections.None, true, arguments);
+			return new TermInfo(Name, TermType.ArrVar, langEntry, FunctionSections.None, true, arguments);
 		}
 
 
