@@ -114,11 +114,11 @@ namespace GPCPlugin.Tests
         public void Clip_FlagsHolesOfResultAndTakesThemAsInput()
         {
             TNumber big = Call("gpc_polygon", Square(0, 10));
-            TNumber ring = Call("gpc_clip", Number(0), big, Call("gpc_polygon", Square(3, 6.5)));
+            TNumber ring = Call("gpc_clip", Number(0), big, Call("gpc_polygon", Square(3, 6.125)));
             double[,] rows = ((TMatrix)ring).Values;
             Assert.Equal((2, 4, 0, 4, 1), (rows[0, 0], rows[1, 0], rows[1, 1], rows[6, 0], rows[6, 1]));
-            Assert.Equal(100 - 12.25, Area(ring), 6);
-            Assert.Equal(100 - 12.25, Area(Call("gpc_clip", Number(1), ring, big)), 6);
+            Assert.Equal(100 - 3.125 * 3.125, Area(ring), 6);
+            Assert.Equal(100 - 3.125 * 3.125, Area(Call("gpc_clip", Number(1), ring, big)), 6);
             Assert.Equal(new double[] { 0, 0 }, Flat(Call("gpc_clip", Number(1), big, Call("gpc_polygon", Square(20, 30)))));
         }
 
