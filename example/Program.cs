@@ -45,7 +45,7 @@ TNumber Evaluate(string name, params TNumber[] args)
     return result;
 }
 
-static TNumber Number(double value) => new TNumber((TInfinity)value);
+static TNumber Number(double value) => new TNumber(value);
 
 static TNumber Matrix(params double[] xy)
 {

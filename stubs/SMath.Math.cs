@@ -25,18 +25,16 @@ namespace SMath.Math.Numeric
         }
     }
 
-    public class TInfinity : BaseEntry
+    /// <summary>
+    /// A real number.
+    /// </summary>
+    public class TDouble : BaseEntry
     {
         private readonly double value;
 
-        private TInfinity(double value)
+        public TDouble(double value)
         {
             this.value = value;
-        }
-
-        public static explicit operator TInfinity(double value)
-        {
-            return new TInfinity(value);
         }
 
         public override double ToDouble()
@@ -95,6 +93,11 @@ namespace SMath.Math.Numeric
         public TNumber(BaseEntry obj)
         {
             this.obj = obj;
+        }
+
+        public TNumber(double value)
+            : this(new TDouble(value))
+        {
         }
 
         public static implicit operator TNumber(BaseEntry entry)

@@ -31,7 +31,7 @@ namespace GPCPlugin.Tests
             return result;
         }
 
-        private static TNumber Number(double value) => new TNumber((TInfinity)value);
+        private static TNumber Number(double value) => new TNumber(value);
 
         private static TNumber Matrix(params double[] xy)
         {

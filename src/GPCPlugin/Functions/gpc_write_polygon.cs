@@ -65,7 +65,7 @@ namespace GPCPlugin.Functions
             poly.Save(filename.Substring(1, filename.Length - 2), ((int)args[CHILD_SET1 - 1].obj.ToDouble()) == 1);
             // The function returns its result only so the call has a value in the worksheet; the
             // file write is the real effect.
-            result = new TNumber((TInfinity)0d);
+            result = new TNumber(0d);
             return true;
         }
 
