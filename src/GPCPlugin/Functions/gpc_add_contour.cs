@@ -61,14 +61,14 @@ namespace GPCPlugin.Functions
 		{
 			// The cast truncates toward zero, so only values from 1 up to just under 2 mark a
 			// hole: 1.7 gives 1, a hole; 0.9 and 2 are not holes.
-			int contur = (int)args[2].obj.ToDouble();
+			int hole = (int)args[2].obj.ToDouble();
 			
 			GpcWrapper.Polygon pl = new GpcWrapper.Polygon((TMatrix)args[0]);
 
 			
-			pl.AddContour(new GpcWrapper.VertexList((TMatrix)args[1]), contur == 1? true: false);
+			pl.AddContour(new GpcWrapper.VertexList((TMatrix)args[1]), hole == 1);
 			
-			result = (TNumber)((BaseEntry)pl.ToTMatrix());
+			result = pl.ToTMatrix();
 			
 			return true;
 		}

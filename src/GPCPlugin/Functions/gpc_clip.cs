@@ -65,7 +65,7 @@ namespace GPCPlugin.Functions
 			GpcWrapper.Polygon pl_clip = new GpcWrapper.Polygon((TMatrix)args[2]);
 
 			// The enum cast does not check range, so codes outside 0 to 3 still reach Clip.
-			result = (TNumber)((BaseEntry)pl.Clip((GpcWrapper.GpcOperation)((int)args[0].obj.ToDouble()), pl_clip).ToTMatrix());
+			result = pl.Clip((GpcWrapper.GpcOperation)((int)args[0].obj.ToDouble()), pl_clip).ToTMatrix();
 			
 			return true;
 		}
