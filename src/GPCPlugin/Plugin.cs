@@ -56,26 +56,25 @@ namespace GPCPlugin
         {
             if (root.Type == TermType.ArrVar)
             {
-                // Each child count here has to agree with that function's CHILD_SET1 and its
-                // paramOrder length.
-                if (root.Text == GPCPlugin.Functions.gpc_polygon.Name && root.ChildCount == 1)
+                // Each function's CHILD_SET1 has to agree with its paramOrder length.
+                if (root.Text == GPCPlugin.Functions.gpc_polygon.Name && root.ChildCount == GPCPlugin.Functions.gpc_polygon.CHILD_SET1)
                     return GPCPlugin.Functions.gpc_polygon.ExpressionEvaluation(root, args, ref context, ref result);
 
-                if (root.Text == GPCPlugin.Functions.gpc_add_contour.Name && root.ChildCount == 3)
+                if (root.Text == GPCPlugin.Functions.gpc_add_contour.Name && root.ChildCount == GPCPlugin.Functions.gpc_add_contour.CHILD_SET1)
                     return GPCPlugin.Functions.gpc_add_contour.ExpressionEvaluation(root, args, ref context, ref result);
                 
-                if (root.Text == GPCPlugin.Functions.gpc_clip.Name && root.ChildCount == 3)
+                if (root.Text == GPCPlugin.Functions.gpc_clip.Name && root.ChildCount == GPCPlugin.Functions.gpc_clip.CHILD_SET1)
                     return GPCPlugin.Functions.gpc_clip.ExpressionEvaluation(root, args, ref context, ref result);
 
-                if (root.Text == GPCPlugin.Functions.gpc_get_contour.Name && root.ChildCount == 3)
+                if (root.Text == GPCPlugin.Functions.gpc_get_contour.Name && root.ChildCount == GPCPlugin.Functions.gpc_get_contour.CHILD_SET1)
                     return GPCPlugin.Functions.gpc_get_contour.ExpressionEvaluation(root, args, ref context, ref result);
 
-                if (root.Text == GPCPlugin.Functions.gpc_write_polygon.Name && root.ChildCount == 3)
+                if (root.Text == GPCPlugin.Functions.gpc_write_polygon.Name && root.ChildCount == GPCPlugin.Functions.gpc_write_polygon.CHILD_SET1)
                     return GPCPlugin.Functions.gpc_write_polygon.ExpressionEvaluation(root, args, ref context, ref result);
 
                 // gpc_read_polygon falls through to return false when its handler returns false,
                 // instead of returning the handler's result directly.
-                if (root.Text == GPCPlugin.Functions.gpc_read_polygon.Name && root.ChildCount == 2)
+                if (root.Text == GPCPlugin.Functions.gpc_read_polygon.Name && root.ChildCount == GPCPlugin.Functions.gpc_read_polygon.CHILD_SET1)
                     if (GPCPlugin.Functions.gpc_read_polygon.ExpressionEvaluation(root, args, ref context, ref result))
                         return true;
             }
@@ -91,24 +90,24 @@ namespace GPCPlugin
         {
             if (value.Type == TermType.ArrVar)
             {
-                if (value.Text == GPCPlugin.Functions.gpc_polygon.Name && value.ChildCount == 1)
+                if (value.Text == GPCPlugin.Functions.gpc_polygon.Name && value.ChildCount == GPCPlugin.Functions.gpc_polygon.CHILD_SET1)
                     return GPCPlugin.Functions.gpc_polygon.NumericEvaluation(value, args, ref result);
 
-                if (value.Text == GPCPlugin.Functions.gpc_add_contour.Name && value.ChildCount == 3)
+                if (value.Text == GPCPlugin.Functions.gpc_add_contour.Name && value.ChildCount == GPCPlugin.Functions.gpc_add_contour.CHILD_SET1)
                     return GPCPlugin.Functions.gpc_add_contour.NumericEvaluation(value, args, ref result);
 
-                if (value.Text == GPCPlugin.Functions.gpc_clip.Name && value.ChildCount == 3)
+                if (value.Text == GPCPlugin.Functions.gpc_clip.Name && value.ChildCount == GPCPlugin.Functions.gpc_clip.CHILD_SET1)
                     return GPCPlugin.Functions.gpc_clip.NumericEvaluation(value, args, ref result);
 
-                if (value.Text == GPCPlugin.Functions.gpc_get_contour.Name && value.ChildCount == 3)
+                if (value.Text == GPCPlugin.Functions.gpc_get_contour.Name && value.ChildCount == GPCPlugin.Functions.gpc_get_contour.CHILD_SET1)
                     return GPCPlugin.Functions.gpc_get_contour.NumericEvaluation(value, args, ref result);
 
-                if (value.Text == GPCPlugin.Functions.gpc_write_polygon.Name && value.ChildCount == 3)
+                if (value.Text == GPCPlugin.Functions.gpc_write_polygon.Name && value.ChildCount == GPCPlugin.Functions.gpc_write_polygon.CHILD_SET1)
                     return GPCPlugin.Functions.gpc_write_polygon.NumericEvaluation(value, args, ref result);
 
                 // An exception thrown from here, for example by a file operation, is not caught in
                 // this method.
-                if (value.Text == GPCPlugin.Functions.gpc_read_polygon.Name && value.ChildCount == 2)
+                if (value.Text == GPCPlugin.Functions.gpc_read_polygon.Name && value.ChildCount == GPCPlugin.Functions.gpc_read_polygon.CHILD_SET1)
                     if (GPCPlugin.Functions.gpc_read_polygon.NumericEvaluation(value, args, ref result))
                         return true;
             }
